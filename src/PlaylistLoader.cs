@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using libmpv.HttpWeb;
+using torvizo_player.M3U.Models;
+using torvizo_player.M3U.Xtream.Entities;
+
+public sealed partial class PlaylistLoader : PlaylistSourceBase
+{
+	private static PlaylistSourceBase instance;
+
+	public PlaylistLoader()
+	{
+	}
+
+	public static PlaylistSourceBase Instance()
+	{
+		return PlaylistLoader.instance ?? (PlaylistLoader.instance = new PlaylistLoader());
+	}
+
+	public async Task<List<M3UEntry>> ParseContentAsync(string source, CancellationToken token)
+	{
+		try
+		{
+			return await ParseStreamAsync(UrlHelper.oa(source), token);
+		}
+		catch
+		{
+		}
+		return null;
+	}
+
+	public async Task<List<M3UEntry>> LoadPlaylistAsync(string url, string accept, CancellationToken token)
+	{
+		try
+		{
+			using (HttpWebClient client = new HttpWebClient())
+			{
+				client.Accept = HttpDefaults.nw;
+				client.HttpProxy = ProxySettingsProvider.acp().__ned866db5018263848d940533();
+				using (Stream stream = client.GetStream(url))
+				{
+					if (stream != null)
+					{
+						return await ParseStreamAsync(stream, token).ConfigureAwait(false);
+					}
+				}
+			}
+		}
+		catch
+		{
+		}
+		return null;
+	}
+
+	[MethodImpl(MethodImplOptions.AggressiveInlining)]
+	public async Task<List<M3UEntry>> ParseStreamAsync(Stream stream, CancellationToken token)
+	{
+		StreamHolder holder = new StreamHolder();
+		holder.Stream = stream;
+		return await Task.Run(new Func<List<M3UEntry>>(holder.Parse), token).ConfigureAwait(false);
+	}
+
+	public async Task<MagUserInfo> GetUserInfoAsync(string userName, string password, CancellationToken token)
+	{
+		try
+		{
+			MagPlayerApi api = await GetPlayerApiAsync(userName, password, token);
+			return api?.user_info;
+		}
+		catch
+		{
+			return null;
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.AggressiveInlining)]
+	private async Task<MagPlayerApi> GetPlayerApiAsync(string userName, string password, CancellationToken token)
+	{
+		CredentialHolder holder = new CredentialHolder();
+		holder.Password = password;
+		holder.UserName = userName;
+		return await Task.Run(new Func<MagPlayerApi>(holder.Load), token).ConfigureAwait(false);
+	}
+
+	private sealed partial class StreamHolder
+	{
+		public Stream Stream;
+	}
+
+	private sealed partial class CredentialHolder
+	{
+		public string Password;
+
+		public string UserName;
+	}
+}
