@@ -47,7 +47,7 @@ public static class FileSignatures {
                 switch (second) {
                     case 0x4D:
                         switch (third) {
-                            case 0x2A:
+                            case 0x00:
                                 return true;
                         }
                         break;
