@@ -2,15 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using libmpv.HttpWeb;
+using Newtonsoft.Json;
 using torvizo_player.M3U.Models;
 using torvizo_player.M3U.Xtream.Entities;
 
 public sealed partial class PlaylistLoader : PlaylistSourceBase
 {
 	private static PlaylistSourceBase instance;
+
+	public static string ServerUrl = "http://127.0.0.1:8080";
 
 	public PlaylistLoader()
 	{
@@ -89,6 +93,36 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 	private sealed partial class StreamHolder
 	{
 		public Stream Stream;
+
+		public List<M3UEntry> Parse()
+		{
+			List<M3UEntry> entries = new List<M3UEntry>();
+			M3UEntry entry = new M3UEntry();
+			using (StreamReader reader = new StreamReader(Stream))
+			{
+				string line;
+				while ((line = reader.ReadLine()) != null)
+				{
+					line = line.Trim();
+					if (line.StartsWith("#EXTINF:"))
+					{
+						Match info = Regex.Match(line, "^#EXTINF:((?:\"[^\"]*\"|[^,\"])*),?(.*)");
+						entry.Title = info.Groups[2].Value;
+						foreach (Match attribute in Regex.Matches(info.Groups[1].Value, "([\\w-]+)=\"([^\"]*)\""))
+						{
+							entry.Attributes[attribute.Groups[1].Value] = attribute.Groups[2].Value;
+						}
+					}
+					else if (line.Length > 0 && !line.StartsWith("#"))
+					{
+						entry.Url = line;
+						entries.Add(entry);
+						entry = new M3UEntry();
+					}
+				}
+			}
+			return entries;
+		}
 	}
 
 	private sealed partial class CredentialHolder
@@ -96,5 +130,18 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 		public string Password;
 
 		public string UserName;
+
+		public MagPlayerApi Load()
+		{
+			using (HttpWebClient client = new HttpWebClient())
+			{
+				client.Accept = HttpDefaults.nw;
+				client.HttpProxy = ProxySettingsProvider.acp().__ned866db5018263848d940533();
+				using (StreamReader reader = new StreamReader(client.GetStream(PlaylistLoader.ServerUrl + "/player_api.php?username=" + Uri.EscapeDataString(UserName) + "&password=" + Uri.EscapeDataString(Password))))
+				{
+					return JsonConvert.DeserializeObject<MagPlayerApi>(reader.ReadToEnd());
+				}
+			}
+		}
 	}
 }

@@ -1,0 +1,4 @@
+public static class HttpDefaults
+{
+	public const string nw = "*/*";
+}
