@@ -29,7 +29,7 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 	{
 		try
 		{
-			return await ParseStreamAsync(UrlHelper.oa(source), token);
+			return await ParseStreamAsync(UrlHelper.ToStream(source), token);
 		}
 		catch
 		{

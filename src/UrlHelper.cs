@@ -3,7 +3,7 @@ using System.Text;
 
 public static class UrlHelper
 {
-	public static Stream oa(string source)
+	public static Stream ToStream(string source)
 	{
 		return new MemoryStream(Encoding.UTF8.GetBytes(source));
 	}
