@@ -1,4 +1,4 @@
 public static class HttpDefaults
 {
-	public const string nw = "*/*";
+	public const string Accept = "*/*";
 }

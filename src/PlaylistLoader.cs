@@ -43,7 +43,7 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 		{
 			using (HttpWebClient client = new HttpWebClient())
 			{
-				client.Accept = HttpDefaults.nw;
+				client.Accept = HttpDefaults.Accept;
 				client.HttpProxy = ProxySettingsProvider.acp().__ned866db5018263848d940533();
 				using (Stream stream = client.GetStream(url))
 				{
@@ -135,7 +135,7 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 		{
 			using (HttpWebClient client = new HttpWebClient())
 			{
-				client.Accept = HttpDefaults.nw;
+				client.Accept = HttpDefaults.Accept;
 				client.HttpProxy = ProxySettingsProvider.acp().__ned866db5018263848d940533();
 				using (StreamReader reader = new StreamReader(client.GetStream(PlaylistLoader.ServerUrl + "/player_api.php?username=" + Uri.EscapeDataString(UserName) + "&password=" + Uri.EscapeDataString(Password))))
 				{
