@@ -44,7 +44,7 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 			using (HttpWebClient client = new HttpWebClient())
 			{
 				client.Accept = HttpDefaults.Accept;
-				client.HttpProxy = ProxySettingsProvider.acp().__ned866db5018263848d940533();
+				client.HttpProxy = ProxySettingsProvider.Instance().GetProxy();
 				using (Stream stream = client.GetStream(url))
 				{
 					if (stream != null)
@@ -136,7 +136,7 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 			using (HttpWebClient client = new HttpWebClient())
 			{
 				client.Accept = HttpDefaults.Accept;
-				client.HttpProxy = ProxySettingsProvider.acp().__ned866db5018263848d940533();
+				client.HttpProxy = ProxySettingsProvider.Instance().GetProxy();
 				using (StreamReader reader = new StreamReader(client.GetStream(PlaylistLoader.ServerUrl + "/player_api.php?username=" + Uri.EscapeDataString(UserName) + "&password=" + Uri.EscapeDataString(Password))))
 				{
 					return JsonConvert.DeserializeObject<MagPlayerApi>(reader.ReadToEnd());

@@ -6,12 +6,12 @@ public sealed class ProxySettingsProvider
 
 	public IWebProxy Proxy;
 
-	public static ProxySettingsProvider acp()
+	public static ProxySettingsProvider Instance()
 	{
 		return ProxySettingsProvider.instance ?? (ProxySettingsProvider.instance = new ProxySettingsProvider());
 	}
 
-	public IWebProxy __ned866db5018263848d940533()
+	public IWebProxy GetProxy()
 	{
 		return Proxy;
 	}

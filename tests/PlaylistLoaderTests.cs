@@ -56,9 +56,9 @@ public class PlaylistLoaderTests
 		PlaylistSourceBase loader = PlaylistLoader.Instance();
 		Assert.Equal(3, (await loader.LoadPlaylistAsync(server + "list.m3u", null, default)).Count);
 		Assert.Null(await loader.LoadPlaylistAsync(server + "none.m3u", null, default));
-		ProxySettingsProvider.acp().Proxy = new WebProxy(server);
+		ProxySettingsProvider.Instance().Proxy = new WebProxy(server);
 		Assert.Equal(3, (await loader.LoadPlaylistAsync("http://127.0.0.1:1/list.m3u", null, default)).Count);
-		ProxySettingsProvider.acp().Proxy = null;
+		ProxySettingsProvider.Instance().Proxy = null;
 	}
 
 	[Fact]
