@@ -65,7 +65,7 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 	{
 		StreamHolder holder = new StreamHolder();
 		holder.Stream = stream;
-		return await Task.Run(new Func<List<M3UEntry>>(holder.Parse), token).ConfigureAwait(false);
+		return await Task.Run(holder.Parse, token).ConfigureAwait(false);
 	}
 
 	public async Task<MagUserInfo> GetUserInfoAsync(string userName, string password, CancellationToken token)
@@ -87,7 +87,7 @@ public sealed partial class PlaylistLoader : PlaylistSourceBase
 		CredentialHolder holder = new CredentialHolder();
 		holder.Password = password;
 		holder.UserName = userName;
-		return await Task.Run(new Func<MagPlayerApi>(holder.Load), token).ConfigureAwait(false);
+		return await Task.Run(holder.Load, token).ConfigureAwait(false);
 	}
 
 	private sealed partial class StreamHolder
