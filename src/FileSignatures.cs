@@ -2,7 +2,7 @@ public static class FileSignatures {
     public static bool IsKnownSignature(byte first, byte second, byte third) {
         switch (first) {
             case 0x42:
-                return (second == 0x4D) ? true : false;
+                return second == 0x4D;
             case 0x89:
                 switch (second) {
                     case 0x50:
